@@ -98,22 +98,19 @@ namespace Engine_DLL
 		[return: MarshalAs(UnmanagedType.U1)]
 		unsafe public bool scaleUpToOriginalScale(IntPtr sim_dlg, long step_id)
 		{ 
-			EngineEntry *p = EngineEntryInterface.getEngineEntryPtr ();
 			// Success here means a native result of exactly 1, unlike the N-times and equipment
 			// variants, which accept any nonzero result.
-			return (EngineEntryInterface.scaleUpToOriginalScaleNew (p, 0, (int) step_id) == 1)? true : false;
+			return (EngineEntryInterface.scaleUpToOriginalScaleNew (EngineEntryInterface.getEngineEntryPtr (), 0, (int) step_id) == 1)? true : false;
 		}
 		[return: MarshalAs(UnmanagedType.U1)]
 		unsafe public bool scaleUpToMaxBatchSize(IntPtr sim_dlg, long step_id)
 		{ 
-			EngineEntry *p = EngineEntryInterface.getEngineEntryPtr ();
-			return (EngineEntryInterface.scaleUpToMaxBatchSizeNew (p, 0, (int) step_id) == 1)? true : false;
+			return (EngineEntryInterface.scaleUpToMaxBatchSizeNew (EngineEntryInterface.getEngineEntryPtr (), 0, (int) step_id) == 1)? true : false;
 		}
 		[return: MarshalAs(UnmanagedType.U1)]
 		unsafe public bool scaleUpToMinBatchSize(IntPtr sim_dlg, long step_id)
 		{ 
-			EngineEntry *p = EngineEntryInterface.getEngineEntryPtr ();
-			return (EngineEntryInterface.scaleUpToMinBatchSizeNew (p, 0, (int) step_id) == 1)? true : false;
+			return (EngineEntryInterface.scaleUpToMinBatchSizeNew (EngineEntryInterface.getEngineEntryPtr (), 0, (int) step_id) == 1)? true : false;
 		}
 		[return: MarshalAs(UnmanagedType.U1)]
 		unsafe public bool scaleUpToNTimesCurrentBatchSize(IntPtr sim_dlg, long step_id, double n)
